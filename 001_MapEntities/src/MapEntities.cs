@@ -172,12 +172,13 @@ namespace MapEntities {
     /// Layer is binary-serialized by field, so renaming or removing its private fields breaks the
     /// reading of data that is already stored.
     /// </summary>
-    [Serializable]
+    [System.Serializable]
     public class Layer {
         bool _visible;
         string _name;
         int _startZoomLevel;
         int _endZoomLevel;
+        double _opacity = 1;
 
         public bool Visible {
             get {
@@ -213,6 +214,14 @@ namespace MapEntities {
             }
             set {
                 _endZoomLevel = value;
+            }
+        }
+        public double Opacity {
+            get {
+                return _opacity;
+            }
+            set {
+                _opacity = value;
             }
         }
     }

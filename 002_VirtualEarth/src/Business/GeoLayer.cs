@@ -11,6 +11,8 @@ namespace VirtualEarth.Business
         public GeoLayer(MapEntities.Layer layer)
         {
             this.LayerData = layer;
+            // Name is copied once here, so later renames of the layer record won't show.
+            Name = layer.Name;
 
             InitLayer();
         }

@@ -5,7 +5,6 @@ using Microsoft.Maps.MapControl;
 using System.Windows.Controls;
 using VirtualEarth.Business;
 using MapEntities;
-using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Windows.Input;
 
@@ -61,7 +60,7 @@ namespace VirtualEarth.Business
 
         public override void Visualize()
         {
-            if (Item.Visible && Item.SymbolTypeName !=SymbolType.Invisible)
+            if (Item.Visible && Item.SymbolTypeName !=SymbolType.None)
                 AddToBaseControl(GetImage());
         }
       

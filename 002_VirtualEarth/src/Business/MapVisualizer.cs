@@ -41,10 +41,10 @@ namespace VirtualEarth.Business
                 case MapEntities.Mode.Road:
                     map.Mode = new Microsoft.Maps.MapControl.RoadMode();
                     break;
-                case MapEntities.Mode.Mercator:
+                case MapEntities.Mode.MercatorMode:
                     map.Mode = new Microsoft.Maps.MapControl.Core.MercatorMode();
                     break;
-                case MapEntities.Mode.AerialWithLabel:
+                case MapEntities.Mode.AerialWithLabels:
                     map.Mode = new Microsoft.Maps.MapControl.AerialMode(true);
                     break;
                 case MapEntities.Mode.Aerial:
