@@ -142,7 +142,7 @@ namespace VirtualEarth.Business
             if (!Item.Visible)
                 return;
 
-            if (!String.IsNullOrEmpty(Item.Text.Trim()))
+            if (Item.Text != null && !String.IsNullOrEmpty(Item.Text.Trim()))
             {
                 if (Item.Segments.Count > 0)
                 {

@@ -60,7 +60,7 @@ namespace VirtualEarth.Business
             if (result.MapProperties.ZoomLevel > 0) map.ZoomLevel = result.MapProperties.ZoomLevel;
             map.CredentialsProvider = new Microsoft.Maps.MapControl.ApplicationIdCredentialsProvider(result.MapProperties.BingMapKeY);
 
-            if (result.MapProperties.Center.Lat > 0)
+            if (result.MapProperties.Center.Lat != 0 || result.MapProperties.Center.Long != 0)
             {
                 map.Center = new Location(result.MapProperties.Center.Lat, result.MapProperties.Center.Long);
             }
