@@ -4,8 +4,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
-using System.Xml.Serialization;
-using MapEntities;
 
 // Runs stubs/MapServer on a free loopback port, serving a folder of its own.
 public sealed class MapServerFixture : IDisposable
@@ -23,12 +21,6 @@ public sealed class MapServerFixture : IDisposable
         string server = Path.Combine(AppContext.BaseDirectory, "MapServer.dll");
         process = Process.Start(new ProcessStartInfo("dotnet", $"\"{server}\" {Port} \"{Folder}\"") { RedirectStandardOutput = true });
         process.StandardOutput.ReadLine(); // listening
-    }
-
-    public void Store(string requestID, MapDataResult result)
-    {
-        using (StreamWriter file = new StreamWriter(Path.Combine(Folder, requestID + ".xml")))
-            new XmlSerializer(typeof(MapDataResult)).Serialize(file, result);
     }
 
     // The request line that the server printed for the next request it served.

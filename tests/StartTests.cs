@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Browser;
 using System.Windows.Controls;
 using System.Windows.Interop;
+using System.Xml.Serialization;
 using MapEntities;
 using Microsoft.Maps.MapControl;
 using VirtualEarth;
@@ -38,7 +39,8 @@ public class StartTests : IClassFixture<MapServerFixture>
         shape.Segments.Add(new ShapeSegment { Points = { new GeoPoint(1, 2), new GeoPoint(3, 4), new GeoPoint(5, 2) } });
         result.Shapes.Add(shape);
         result.Symbols.Add(new Symbol { Visible = true, SymbolTypeName = SymbolType.Train, Location = new GeoPoint(7, 8) });
-        server.Store("load", result);
+        using (StreamWriter file = new StreamWriter(Path.Combine(server.Folder, "load.xml")))
+            new XmlSerializer(typeof(MapDataResult)).Serialize(file, result);
         string page = $"http://127.0.0.1:{server.Port}/site/page.aspx?id=7";
 
         Grid root = Start("load", page);

@@ -96,8 +96,8 @@ namespace Microsoft.Maps.MapControl
             Longitude = longitude;
         }
 
-        public double Latitude { get; set; }
-        public double Longitude { get; set; }
+        public double Latitude { get; private set; }
+        public double Longitude { get; private set; }
     }
 
     public class LocationCollection : List<Location>
@@ -117,7 +117,7 @@ namespace Microsoft.Maps.MapControl
             Labels = labels;
         }
 
-        public bool Labels { get; set; }
+        public bool Labels { get; private set; }
     }
 
     public abstract class CredentialsProvider
@@ -131,6 +131,6 @@ namespace Microsoft.Maps.MapControl
             ApplicationId = applicationId;
         }
 
-        public string ApplicationId { get; set; }
+        public string ApplicationId { get; private set; }
     }
 }

@@ -6,10 +6,10 @@ namespace System.Windows.Media
 {
     public struct Color
     {
-        public byte A { get; set; }
-        public byte R { get; set; }
-        public byte G { get; set; }
-        public byte B { get; set; }
+        public byte A { get; private set; }
+        public byte R { get; private set; }
+        public byte G { get; private set; }
+        public byte B { get; private set; }
 
         public static Color FromArgb(byte a, byte r, byte g, byte b)
         {
@@ -40,7 +40,7 @@ namespace System.Windows.Media
             Color = color;
         }
 
-        public Color Color { get; set; }
+        public Color Color { get; private set; }
     }
 
     public class FontFamily
@@ -65,7 +65,7 @@ namespace System.Windows.Media
         public double CenterY { get; set; }
     }
 
-    public enum PenLineJoin { Miter, Bevel, Round }
+    public enum PenLineJoin { Round }
 
     public abstract class ImageSource
     {
@@ -95,7 +95,7 @@ namespace System.Windows.Media.Imaging
             UriSource = uriSource;
         }
 
-        public Uri UriSource { get; set; }
+        public Uri UriSource { get; private set; }
     }
 }
 

@@ -279,33 +279,22 @@ namespace System.Windows
         }
     }
 
+    // Only built, never drawn: the stand-in keeps no lengths.
     public struct Thickness
     {
-        public Thickness(double uniformLength) : this()
+        public Thickness(double uniformLength)
         {
-            Left = Top = Right = Bottom = uniformLength;
         }
-
-        public double Left { get; private set; }
-        public double Top { get; private set; }
-        public double Right { get; private set; }
-        public double Bottom { get; private set; }
     }
 
     public struct CornerRadius
     {
-        public CornerRadius(double uniformRadius) : this()
+        public CornerRadius(double uniformRadius)
         {
-            TopLeft = TopRight = BottomRight = BottomLeft = uniformRadius;
         }
-
-        public double TopLeft { get; private set; }
-        public double TopRight { get; private set; }
-        public double BottomRight { get; private set; }
-        public double BottomLeft { get; private set; }
     }
 
-    public enum TextAlignment { Center, Left, Right }
+    public enum TextAlignment { Center }
 
     public enum TextWrapping { NoWrap, Wrap }
 
