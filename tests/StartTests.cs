@@ -23,9 +23,9 @@ public class StartTests : IClassFixture<MapServerFixture>
         this.server = server;
     }
 
-    Grid Start(string requestID, string pageUri)
+    Grid Start(string requestID, string pageUri, string xap = "client.xap?v=1")
     {
-        Uri source = new Uri($"http://127.0.0.1:{server.Port}/ClientBin/client.xap?v=1");
+        Uri source = new Uri($"http://127.0.0.1:{server.Port}/ClientBin/" + xap);
         App app = Plugin.Start<App>(source, new Dictionary<string, string> { { "RequestID", requestID }, { "pageUri", pageUri } });
         return (Grid)((MainPage)app.RootVisual).Content;
     }
@@ -54,6 +54,8 @@ public class StartTests : IClassFixture<MapServerFixture>
         Assert.Single(map.Children.OfType<Image>());
 
         Start("load", "");
+        Assert.StartsWith("GET /ClientBin/client.xap?RequestID=load&t=result&uri=&Rand=", server.NextRequest());
+        Start("load", "", "client.xap");
         Assert.StartsWith("GET /ClientBin/client.xap?RequestID=load&t=result&uri=&Rand=", server.NextRequest());
     }
 

@@ -40,7 +40,7 @@ namespace VirtualEarth
             WebClient client = new WebClient();
             client.DownloadStringCompleted += new DownloadStringCompletedEventHandler(client_DownloadStringCompleted);
 
-            string url= Application.Current.Host.Source.AbsoluteUri.Replace(Application.Current.Host.Source.Query,"");
+            string url= string.IsNullOrEmpty(Application.Current.Host.Source.Query) ? Application.Current.Host.Source.AbsoluteUri : Application.Current.Host.Source.AbsoluteUri.Replace(Application.Current.Host.Source.Query,"");
             if (!string.IsNullOrEmpty(pageUri))
             {
                 Uri uri = new Uri(pageUri);
