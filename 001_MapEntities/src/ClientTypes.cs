@@ -82,7 +82,7 @@ public class SymbolItemBehavior : LayerItemBehaviour
 }
 
 
-[DataContract]
+[CollectionDataContract]
 public class LayerItemList<T> : List<T>    
 {
     // Methods
@@ -146,9 +146,8 @@ public class LayerList : List<Layer>
 
 
 /// <summary>
-/// Under [DataContract], a data-contract serializer writes only members marked [DataMember]. Here
-/// that is just Layers, so the other settings are left out of such output unless they are marked
-/// too.
+/// Under [DataContract], a data-contract serializer writes only members marked [DataMember], so
+/// every setting here is marked.
 /// </summary>
 [DataContract, Serializable]
 public class SilverlightMapProperties
@@ -184,6 +183,7 @@ public class SilverlightMapProperties
     }
 
     // Properties
+    [DataMember]
     public bool ShowVirtualEarthMap
     {
         get
@@ -195,6 +195,7 @@ public class SilverlightMapProperties
             this._ShowVirtualEarthMap = value;
         }
     }
+    [DataMember]
     public bool ShowNavigationControls
     {
         get
@@ -206,6 +207,7 @@ public class SilverlightMapProperties
             this._ShowNavigationControls = value;
         }
     }
+    [DataMember]
     public string Width
     {
         get
@@ -217,6 +219,7 @@ public class SilverlightMapProperties
             this._Width = value;
         }
     }
+    [DataMember]
     public string Height
     {
         get
@@ -228,6 +231,7 @@ public class SilverlightMapProperties
             this._Height = value;
         }
     }
+    [DataMember]
     public Mode BackgroundMode
     {
         get
@@ -239,6 +243,7 @@ public class SilverlightMapProperties
             this._BackgroundMode = value;
         }
     }
+    [DataMember]
     public double ZoomLevel
     {
         get
@@ -266,6 +271,7 @@ public class SilverlightMapProperties
             this.layers = value;
         }
     }
+    [DataMember]
     public GeoPoint Center
     {
         get
@@ -277,6 +283,7 @@ public class SilverlightMapProperties
             this._Center = value;
         }
     }
+    [DataMember]
     public bool MouseWhellZoom
     {
         get
@@ -288,6 +295,7 @@ public class SilverlightMapProperties
             this._MouseWhellZoom = value;
         }
     }
+    [DataMember]
     public bool CopyrightVisible
     {
         get
@@ -300,6 +308,7 @@ public class SilverlightMapProperties
         }
     }
     
+    [DataMember]
     public bool LogoVisible
     {
         get
@@ -311,6 +320,7 @@ public class SilverlightMapProperties
             this._LogoVisible = value;
         }
     }
+    [DataMember]
     public bool ScaleVisible
     {
         get
@@ -322,6 +332,7 @@ public class SilverlightMapProperties
             this._ScaleVisible = value;
         }
     }
+    [DataMember]
     public string BingMapKeY
     {
         get
@@ -467,7 +478,7 @@ public class MapDataResult
 }
 
 
-[DataContract]
+[CollectionDataContract]
 public class SymbolList : LayerItemList<Symbol>
 {
     // Methods

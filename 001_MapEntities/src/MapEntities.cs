@@ -10,6 +10,7 @@ namespace MapEntities {
         string _text;
         string _tooltip;
 
+        [DataMember]
         public bool Visible {
             get {
                 return _visible;
@@ -18,6 +19,7 @@ namespace MapEntities {
                 _visible = value;
             }
         }
+        [DataMember]
         public LayerInfo ViewLayer {
             get {
                 return _viewLayer;
@@ -26,6 +28,7 @@ namespace MapEntities {
                 _viewLayer = value;
             }
         }
+        [DataMember]
         public string CustomLayer {
             get {
                 return _customLayer;
@@ -34,6 +37,7 @@ namespace MapEntities {
                 _customLayer = value;
             }
         }
+        [DataMember]
         public string Text {
             get {
                 return _text;
@@ -42,6 +46,7 @@ namespace MapEntities {
                 _text = value;
             }
         }
+        [DataMember]
         public string Tooltip {
             get {
                 return _tooltip;
@@ -56,6 +61,7 @@ namespace MapEntities {
     public class Symbol : LayerItem {
         SymbolType _symbolTypeName;
         GeoPoint _location;
+        [DataMember]
         public SymbolType SymbolTypeName {
             get {
                 return _symbolTypeName;
@@ -64,6 +70,7 @@ namespace MapEntities {
                 _symbolTypeName = value;
             }
         }
+        [DataMember]
         public GeoPoint Location {
             get {
                 return _location;
@@ -77,6 +84,7 @@ namespace MapEntities {
         /// Behaviour is never null when read: a missing or null-assigned value is replaced by a
         /// default SymbolItemBehavior on first access, and that instance is kept.
         /// </summary>
+        [DataMember]
         public virtual SymbolItemBehavior Behaviour {
             get {
                 if (behavior == null)
@@ -100,6 +108,7 @@ namespace MapEntities {
         /// 2, 4 and so on as segments are added. Assigning replaces the list, so references to the
         /// old list no longer reflect the shape.
         /// </summary>
+        [DataMember]
         public List<ShapeSegment> Segments {
             get {
                 if (segments == null)
@@ -110,6 +119,7 @@ namespace MapEntities {
                 segments = value;
             }
         }
+        [DataMember]
         public string BackgroundColor {
             get {
                 return _backgroundColor;
@@ -118,6 +128,7 @@ namespace MapEntities {
                 _backgroundColor = value;
             }
         }
+        [DataMember]
         public TransparencyLevel Transparency {
             get {
                 return _transparency;
@@ -131,6 +142,7 @@ namespace MapEntities {
         /// As with Symbol, reading always yields a ShapeItemBehavior, and assigning null resets it
         /// to a fresh default on the next read.
         /// </summary>
+        [DataMember]
         public virtual ShapeItemBehavior Behaviour {
             get {
                 if (behavior == null)
