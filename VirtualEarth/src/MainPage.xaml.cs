@@ -58,7 +58,7 @@ namespace VirtualEarth
         }
        
 
-        private void ShowError(string xerror)
+        private void ShowError(string message)
         {
             RowDefinition row = new RowDefinition();
             row.MaxHeight = 16;
@@ -68,7 +68,7 @@ namespace VirtualEarth
             LayoutRoot.RowDefinitions.Add(row2);
 
             TextBlock tb = new TextBlock();
-            tb.Text = xerror;
+            tb.Text = message;
             Grid.SetRow(tb, 0);
 
             LayoutRoot.Children.Add(tb);

@@ -54,56 +54,56 @@ namespace VirtualEarth.Business
             tb.TextWrapping = TextWrapping.Wrap;
             tb.Foreground = new SolidColorBrush(Colors.White);
             
-            DropShadowEffect _dropShadowEffect = new DropShadowEffect();
-            _dropShadowEffect.Color = Colors.Black;
-            _dropShadowEffect.BlurRadius = 200;
-            _dropShadowEffect.ShadowDepth = 2;
-            tb.Effect = _dropShadowEffect;
+            DropShadowEffect dropShadowEffect = new DropShadowEffect();
+            dropShadowEffect.Color = Colors.Black;
+            dropShadowEffect.BlurRadius = 200;
+            dropShadowEffect.ShadowDepth = 2;
+            tb.Effect = dropShadowEffect;
 
             tb.FontSize = 12;
             tb.FontWeight = FontWeights.Normal;
             tb.FontFamily = new FontFamily("Tahoma");
             tb.FontStyle = FontStyles.Normal;
 
-            Border xb = new Border();
+            Border border = new Border();
 
-            xb.Background = new SolidColorBrush(Colors.Black);
-            xb.Opacity = 0.6;
-            xb.BorderBrush = new SolidColorBrush(Colors.Red);
-            xb.BorderThickness = new Thickness(1);
-            xb.CornerRadius = new CornerRadius(4);
+            border.Background = new SolidColorBrush(Colors.Black);
+            border.Opacity = 0.6;
+            border.BorderBrush = new SolidColorBrush(Colors.Red);
+            border.BorderThickness = new Thickness(1);
+            border.CornerRadius = new CornerRadius(4);
 
-            xb.MouseEnter += new MouseEventHandler(xb_MouseEnter);
-            xb.MouseLeave += new MouseEventHandler(xb_MouseLeave);
+            border.MouseEnter += new MouseEventHandler(border_MouseEnter);
+            border.MouseLeave += new MouseEventHandler(border_MouseLeave);
 
-            xb.Child = tb;
+            border.Child = tb;
 
-            xb.SetValue(MapLayer.PositionProperty, new Location(Latitude, Longitude));
-            xb.SetValue(MapLayer.PositionOriginProperty, PositionOrigin.Center);
-            Canvas.SetZIndex(xb, 2);
+            border.SetValue(MapLayer.PositionProperty, new Location(Latitude, Longitude));
+            border.SetValue(MapLayer.PositionOriginProperty, PositionOrigin.Center);
+            Canvas.SetZIndex(border, 2);
 
-            return xb;
+            return border;
         }
 
-        void xb_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
+        void border_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            Border xb = (Border)sender;
-            Canvas.SetZIndex(xb, Canvas.GetZIndex(xb) - 1);
-            xb.RenderTransform = null;
+            Border border = (Border)sender;
+            Canvas.SetZIndex(border, Canvas.GetZIndex(border) - 1);
+            border.RenderTransform = null;
         }
 
-        void xb_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
+        void border_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            Border xb = (Border)sender;
-            Canvas.SetZIndex(xb, Canvas.GetZIndex(xb) + 1);
+            Border border = (Border)sender;
+            Canvas.SetZIndex(border, Canvas.GetZIndex(border) + 1);
 
             ScaleTransform transform = new ScaleTransform();
             transform.ScaleX = 2;
             transform.ScaleY = 2;
-            transform.CenterX = xb.Height / 2;
-            transform.CenterY = xb.Height / 2;
+            transform.CenterX = border.Height / 2;
+            transform.CenterY = border.Height / 2;
 
-            xb.RenderTransform = transform;
+            border.RenderTransform = transform;
         }
 
         protected GeoItem(Microsoft.Maps.MapControl.Map map, MapEntities.LayerItem item)

@@ -66,22 +66,22 @@ namespace VirtualEarth.Business
         void p_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             System.Windows.Shapes.Polygon s = (System.Windows.Shapes.Polygon)e.OriginalSource;
-            GeoShape GeoShape = (GeoShape)s.GetValue(FrameworkElement.DataContextProperty);
-            DoBehaviour(GeoShape.Item.Behaviour.LeftMouseClick);
+            GeoShape geoShape = (GeoShape)s.GetValue(FrameworkElement.DataContextProperty);
+            DoBehaviour(geoShape.Item.Behaviour.LeftMouseClick);
         }
 
         void p_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
             MapPolygon s = (MapPolygon)e.OriginalSource;
-            GeoShape GeoShape = (GeoShape)s.GetValue(FrameworkElement.DataContextProperty);
-            DoMouseLeave(GeoShape.Item.Behaviour);
+            GeoShape geoShape = (GeoShape)s.GetValue(FrameworkElement.DataContextProperty);
+            DoMouseLeave(geoShape.Item.Behaviour);
         }
 
         void p_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             System.Windows.Shapes.Polygon s = (System.Windows.Shapes.Polygon)e.OriginalSource;
-            GeoShape GeoShape = (GeoShape)s.GetValue(FrameworkElement.DataContextProperty);
-            DoMouseEnter(GeoShape.Item.Behaviour);
+            GeoShape geoShape = (GeoShape)s.GetValue(FrameworkElement.DataContextProperty);
+            DoMouseEnter(geoShape.Item.Behaviour);
         }
 
         protected override void DoMouseEnter(LayerItemBehaviour behavior)
@@ -116,23 +116,23 @@ namespace VirtualEarth.Business
             return locations;
         }
 
-        private MapEntities.GeoPoint GetCenterGeoPoint(List<MapEntities.ShapeSegment> xsegment)
+        private MapEntities.GeoPoint GetCenterGeoPoint(List<MapEntities.ShapeSegment> segments)
         {
-            double xlat = 0, xlong = 0;
+            double latSum = 0, longSum = 0;
             int count = 0;
 
-            foreach (MapEntities.ShapeSegment ss in xsegment)
+            foreach (MapEntities.ShapeSegment ss in segments)
             {
                 foreach (MapEntities.GeoPoint gp in ss.Points)
                 {
 
-                    xlat += gp.Lat;
-                    xlong += gp.Long;
+                    latSum += gp.Lat;
+                    longSum += gp.Long;
                     count++;
                 }
             }
 
-            return new MapEntities.GeoPoint(xlat / count, xlong / count);
+            return new MapEntities.GeoPoint(latSum / count, longSum / count);
         }
 
         public override void Visualize()

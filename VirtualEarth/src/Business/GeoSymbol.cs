@@ -26,9 +26,9 @@ namespace VirtualEarth.Business
         private Image GetImage()
         {
             
-            System.Uri xuri = new System.Uri("Resources/" + Item.SymbolTypeName.ToString() + ".png", System.UriKind.Relative);
+            System.Uri uri = new System.Uri("Resources/" + Item.SymbolTypeName.ToString() + ".png", System.UriKind.Relative);
 
-            BitmapImage source = new BitmapImage(xuri);
+            BitmapImage source = new BitmapImage(uri);
 
             Image img = new Image();
             img.Source = source;
@@ -36,9 +36,9 @@ namespace VirtualEarth.Business
             img.Height = 32;
             Canvas.SetZIndex(img, 1);
 
-            img.MouseEnter += new MouseEventHandler(xsymbol_MouseEnter);
-            img.MouseLeave += new MouseEventHandler(xsymbol_MouseLeave);
-            img.MouseLeftButtonUp += new MouseButtonEventHandler(xsymbol_MouseLeftButtonUp);
+            img.MouseEnter += new MouseEventHandler(img_MouseEnter);
+            img.MouseLeave += new MouseEventHandler(img_MouseLeave);
+            img.MouseLeftButtonUp += new MouseButtonEventHandler(img_MouseLeftButtonUp);
             img.SetValue(FrameworkElement.DataContextProperty, this);
 
             img.SetValue(MapLayer.PositionProperty, new Location(Item.Location.Lat, Item.Location.Long));
@@ -50,11 +50,11 @@ namespace VirtualEarth.Business
             return img;
         }
 
-        void xsymbol_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        void img_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            Image xs=(Image)e.OriginalSource;
+            Image img=(Image)e.OriginalSource;
 
-            GeoSymbol symbol = (GeoSymbol)xs.GetValue(Image.DataContextProperty);
+            GeoSymbol symbol = (GeoSymbol)img.GetValue(Image.DataContextProperty);
             DoBehaviour(symbol.Item.Behaviour.LeftMouseClick);
         }
 
@@ -64,25 +64,25 @@ namespace VirtualEarth.Business
                 AddToBaseControl(GetImage());
         }
       
-        void xsymbol_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
+        void img_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            Image xsymbol = (Image)sender;
-            Canvas.SetZIndex(xsymbol, Canvas.GetZIndex(xsymbol) - 2);
-            xsymbol.RenderTransform = null;
+            Image img = (Image)sender;
+            Canvas.SetZIndex(img, Canvas.GetZIndex(img) - 2);
+            img.RenderTransform = null;
         }
 
-        void xsymbol_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
+        void img_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            Image xsymbol = (Image)sender;
+            Image img = (Image)sender;
             
             ScaleTransform transform = new ScaleTransform();
             transform.ScaleX = 2;
             transform.ScaleY = 2;
-            transform.CenterX = xsymbol.Height / 2;
-            transform.CenterY = xsymbol.Height / 2;
+            transform.CenterX = img.Height / 2;
+            transform.CenterY = img.Height / 2;
 
-            Canvas.SetZIndex(xsymbol, Canvas.GetZIndex(xsymbol) + 2);
-            xsymbol.RenderTransform = transform;
+            Canvas.SetZIndex(img, Canvas.GetZIndex(img) + 2);
+            img.RenderTransform = transform;
 
             
         }

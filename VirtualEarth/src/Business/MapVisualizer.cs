@@ -122,19 +122,19 @@ namespace VirtualEarth.Business
 
             foreach (MapEntities.Shape shape in result.Shapes)
             {
-                GeoShape xshape = new GeoShape(map, shape);
-                SetItemLayer(xshape);
-                xshape.Visualize();
-                visualizationData.Shapes.Add(xshape);
+                GeoShape geoShape = new GeoShape(map, shape);
+                SetItemLayer(geoShape);
+                geoShape.Visualize();
+                visualizationData.Shapes.Add(geoShape);
             }
 
             foreach (MapEntities.Symbol symbol in result.Symbols)
             {
-                GeoSymbol xsymbol = new GeoSymbol(map, symbol);
-                SetItemLayer(xsymbol);
-                xsymbol.Visualize();
+                GeoSymbol geoSymbol = new GeoSymbol(map, symbol);
+                SetItemLayer(geoSymbol);
+                geoSymbol.Visualize();
 
-                visualizationData.Symbols.Add(xsymbol);
+                visualizationData.Symbols.Add(geoSymbol);
             }
 
 
