@@ -50,7 +50,7 @@ namespace VirtualEarth
                 url = mapAddr;
 
             }
-            url += "?RequestID=" + requestID + "&t=result&uri=" + HttpUtility.UrlEncode(pageUri) + "&Rand=" + new Random().Next(); ;
+            url += "?RequestID=" + requestID + "&t=result&uri=" + HttpUtility.UrlEncode(pageUri) + "&Rand=" + new Random().Next();
            
             client.DownloadStringAsync(new System.Uri(url));
 
@@ -94,7 +94,7 @@ namespace VirtualEarth
             }
             else
             {
-                ShowError(e.Error.Message.ToString());
+                ShowError(e.Error.Message);
             }
 
             map.Visibility = System.Windows.Visibility.Visible;
@@ -111,7 +111,7 @@ namespace VirtualEarth
             }
             catch (Exception ex)
             {
-                ShowError(ex.Message.ToString());
+                ShowError(ex.Message);
             }
         }
     }

@@ -140,7 +140,7 @@ namespace VirtualEarth.Business
   
         public double GetOpacity(MapEntities.TransparencyLevel level)
         {
-            return 1d - (Convert.ToDouble((int)level) * 0.25);
+            return 1d - ((int)level * 0.25);
         }
 
         public Color HexToColor(string hexValue)
@@ -162,9 +162,7 @@ namespace VirtualEarth.Business
                 start += 2;
                 byte blue = Convert.ToByte(hexValue.Substring(start, 2), 16);
 
-                Color result = Color.FromArgb(alpha, red, green, blue);
-
-                return result;
+                return Color.FromArgb(alpha, red, green, blue);
             }
             catch
             {

@@ -14,7 +14,7 @@ namespace VirtualEarth.Business
     public class GeoShape : GeoItem
     {
         public GeoShape(Map map, MapEntities.Shape shape)
-            : base(map, (MapEntities.LayerItem)shape)
+            : base(map, shape)
         {
 
         }

@@ -12,7 +12,7 @@ namespace VirtualEarth.Business
 {
     public class GeoSymbol : GeoItem
     {
-        public GeoSymbol(Map map, MapEntities.Symbol symbol) : base(map, (MapEntities.LayerItem)symbol) { }
+        public GeoSymbol(Map map, MapEntities.Symbol symbol) : base(map, symbol) { }
 
         public new MapEntities.Symbol Item
         {
