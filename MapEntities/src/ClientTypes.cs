@@ -5,13 +5,11 @@ namespace MapEntities
 [Serializable]
 public abstract class LayerItemBehaviour
 {
-    // Fields
     private TransparencyLevel _ItemTransparencyLevel;
     ClickBehaviour leftClick = null;
     ClickBehaviour rightClick = null;
     ClickBehaviour doubleclick = null;
 
-    // Properties
     public TransparencyLevel ItemTransparencyLevel
     {
         get
@@ -85,14 +83,12 @@ public class SymbolItemBehavior : LayerItemBehaviour
 [CollectionDataContract]
 public class LayerItemList<T> : List<T>    
 {
-    // Methods
     public LayerItemList()
     {
     }
 }
 public class ShapeList : LayerItemList<Shape>
 {
-    // Methods
     public ShapeList()
     {
     }
@@ -102,14 +98,12 @@ public class ShapeList : LayerItemList<Shape>
 [Serializable]
 public class ClickBehaviour
 {
-    // Fields
     private string _RedirectAddress;
     /// <summary>
     /// This is nullable so that "no zoom level given" stays distinct from level 0.
     /// </summary>
     private int? _ZoomToLevel;
 
-    // Properties
     public string RedirectAddress
     {
         get
@@ -138,7 +132,6 @@ public class ClickBehaviour
 [Serializable]
 public class LayerList : List<Layer>
 {
-    // Methods
     public LayerList()
     {
     }
@@ -152,7 +145,6 @@ public class LayerList : List<Layer>
 [DataContract, Serializable]
 public class SilverlightMapProperties
 {
-    // Fields
     private bool _ShowVirtualEarthMap;
     private bool _ShowNavigationControls;
     private string _Width;
@@ -166,7 +158,6 @@ public class SilverlightMapProperties
     private bool _ScaleVisible;
     private string _BingMapKeY;
     private List<Layer> layers = null;
-    // Methods
     public SilverlightMapProperties()
     {
         this.ZoomLevel = 4.0;
@@ -182,7 +173,6 @@ public class SilverlightMapProperties
         this.Center = new GeoPoint();
     }
 
-    // Properties
     [DataMember]
     public bool ShowVirtualEarthMap
     {
@@ -348,11 +338,9 @@ public class SilverlightMapProperties
 [Serializable]
 public class GeoPoint
 {
-    // Fields
     private double _Lat;
     private double _Long;
 
-    // Methods
     public GeoPoint(double Lat, double Long)
     {
         this.Lat = Lat;
@@ -367,7 +355,6 @@ public class GeoPoint
         this.Lat = 0.0;
         this.Long = 0.0;
     }
-    // Properties
     public double Lat
     {
         get
@@ -400,7 +387,6 @@ public class GeoPoint
 /// </summary>
 public class Serializable : System.Attribute
 {
-    // Methods
     public Serializable()
     {
 }
@@ -409,18 +395,15 @@ public class Serializable : System.Attribute
 
 public class MapDataResult
 {
-    // Fields
     private System.Guid _RequestID;
     private ShapeList shapes = null;
     private SymbolList symbols = null;
     private SilverlightMapProperties mapProperties = null;
 
-    // Methods
     public MapDataResult()
     {
     }
 
-    // Properties
     public System.Guid RequestID
     {
         get
@@ -481,7 +464,6 @@ public class MapDataResult
 [CollectionDataContract]
 public class SymbolList : LayerItemList<Symbol>
 {
-    // Methods
     public SymbolList()
     {
     }
